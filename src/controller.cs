@@ -67,8 +67,8 @@ public class controller : MonoBehaviour
     {
         // Puts the camera and background back at their start positions. The caller resets the
         // player.
-        background.position = new Vector3(15, 3, 10);
         transform.position = new Vector3(0, 0, -10);
+        background.position = new Vector3(15, 3, 10);
     }
     public bool Button1_down()
     {
