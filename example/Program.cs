@@ -106,9 +106,10 @@ public static class Program
     public static string Feed(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
-        int frames = words.Count > 0 && int.TryParse(words[0], out var n) ? n : 1;
-        if (frames != 1 || words.FirstOrDefault() == "1")
+        int frames = 1;
+        if (words.Count > 0 && int.TryParse(words[0], out var n))
         {
+            frames = n;
             words.RemoveAt(0);
         }
         Input.keys.Clear();
@@ -117,19 +118,17 @@ public static class Program
         Engine.contacts.Clear();
         foreach (var word in words)
         {
-            var (key, value) = (word.Split('=')[0], word.Split('=').Last());
-            var xy = value.Split(',');
-            var point = xy.Length == 2 ? new Vector2(float.Parse(xy[0]), float.Parse(xy[1])) : new Vector2();
-            switch (key)
+            var part = word.Split('=');
+            switch (part[0])
             {
                 case "touch":
-                    Input.touches.Add(point);
+                    Input.touches.Add(Point(part[1]));
                     break;
                 case "mouse":
-                    Input.mouse = point;
+                    Input.mouse = Point(part[1]);
                     break;
                 case "on":
-                    Engine.contacts.Add((player.GetComponent<Collider2D>(), GameObject.Find(value).GetComponent<Collider2D>()));
+                    Engine.contacts.Add((player.GetComponent<Collider2D>(), GameObject.Find(part[1]).GetComponent<Collider2D>()));
                     break;
                 default:
                     Input.keys.Add(Enum.Parse<KeyCode>(word));
@@ -142,6 +141,8 @@ public static class Program
         }
         return Show();
     }
+
+    static Vector2 Point(string xy) => new Vector2(float.Parse(xy.Split(',')[0]), float.Parse(xy.Split(',')[1]));
 
     public static float Width(string bar) => GameObject.Find(bar).GetComponent<RectTransform>().sizeDelta.x;
 
