@@ -103,10 +103,12 @@ public class JobTests
         float vy = Velocity().y;
         Program.Feed("2 Space");
         Assert.Equal(vy + 5, Velocity().y, 4);
-        Program.Feed("70 Space");
-        Assert.Equal(vy + 5, Velocity().y, 4);
         Program.Feed("on=ground");
-        Program.Feed("2 Space");
+        Program.Feed("60 Space");
+        Assert.Equal(vy + 5, Velocity().y, 4);
+        Program.Feed("10 Space");
+        Assert.Equal(vy + 10, Velocity().y, 4);
+        Program.Feed("70 Space");
         Assert.Equal(vy + 10, Velocity().y, 4);
         Program.Feed("60 J");
         Assert.Equal(vy + 10 + 59 / 6f, Velocity().y, 4);
