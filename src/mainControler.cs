@@ -53,8 +53,8 @@ public class mainControler : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Forces the character upright every frame so collisions do not tip it.
-        transform.up =  Vector2.up;
+        // Forces the character upright every frame so collisions do not tip it, keeping its facing.
+        transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0);
         controller.follow_Heaed(transform.position);
         myjoyStick = controller.GetUserInput();
 

@@ -134,6 +134,8 @@ public class JobTests
         Program.Feed("2 D");
         Assert.Equal(180, Program.player.transform.eulerAngles.y);
         Program.Feed("");
+        Program.player.GetComponent<Rigidbody2D>().velocity = new Vector2();
+        Program.Feed("");
         Assert.Equal(180, Program.player.transform.eulerAngles.y);
         Program.Feed("60 A on=ground");
         Assert.Equal(0, Program.player.transform.eulerAngles.y);

@@ -79,11 +79,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => localEulerAngles; set => localEulerAngles = value; }
         public Quaternion localRotation { set => localEulerAngles = value.eulerAngles; }
-        /// <summary>Turns about z only, so that up points along the value.</summary>
-        public Vector3 up
-        {
-            set => localEulerAngles.z = -Mathf.Atan2(value.x, value.y) * 180f / Mathf.PI;
-        }
 
         public Transform Find(string name) => GameObject.all.Find(g => g.transform.parent == this && g.name == name)?.transform;
 
