@@ -89,9 +89,9 @@ public class mainControler : MonoBehaviour
         }
         else if (controller.Button2_down() && jump > 0)
         {
-            // The animator flag is set now but the force comes 0.55 s later. The 0.53 s timer
+            // The animator flag is set now but the force comes 0.55 s later. The 0.55 s timer
             // blocks new presses meanwhile, and jump stays 0 until "ground" contact.
-            timer = 0.53f;
+            timer = 0.55f;
             jump = 0;
             // Invoke finds the method by its name string, so renaming mainPlayerJump silently
             // stops the jump.
