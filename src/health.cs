@@ -23,7 +23,7 @@ public class health : MonoBehaviour
     {
         // Each frame applies 2·deltaTime of the pending change and removes that much from it, so
         // the value eases toward its target.
-        if (Mathf.Abs(health_num_change) != 0)
+        if (Mathf.Abs(health_num_change) != 0 || health_num_curr > health_num_max)
         {
             health_num_curr += health_num_change * Time.deltaTime * 2f;
             health_num_change -= health_num_change * Time.deltaTime * 2f;

@@ -23,7 +23,7 @@ public class power : MonoBehaviour
     {
         // Pending change drains by a share of 2·deltaTime per frame. At 60 fps about 3.3% of what
         // remains goes into the current value.
-        if(Mathf.Abs(power_num_change) != 0)
+        if(Mathf.Abs(power_num_change) != 0 || power_num_curr > power_num_max)
         {
             power_num_curr += power_num_change * Time.deltaTime * 2f;
             power_num_change -= power_num_change * Time.deltaTime * 2f;
