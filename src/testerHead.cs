@@ -45,7 +45,7 @@ public class testerHead : MonoBehaviour
         if (Input.GetKey("w"))
         {
             if (Input.GetKeyDown(KeyCode.LeftShift))
-                controller.SetHealth(50f, 0f);
+                controller.SetHealth(-50f, 0f);
             else
                 controller.SetHealth(-0.5f, 0f);
         }
