@@ -17,7 +17,7 @@ public class MyjoyStick : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        parent = transform.parent.gameObject.transform;
+        parent = transform.parent;
     }
 
     // Update is called once per frame
@@ -83,15 +83,14 @@ public class MyjoyStick : MonoBehaviour
         // Atan2(x, y) measures the angle from straight up, clockwise positive, so its negation
         // turns the base toward the touch.
         float tem = Mathf.Atan2(touchPosition.x, touchPosition.y);
-        parent.transform.localEulerAngles = new Vector3(0, 0, -tem * 180f / Mathf.PI);
+        parent.localEulerAngles = new Vector3(0, 0, -tem * 180f / Mathf.PI);
     }
 
     private IEnumerable<Vector2> Return_curr_locations()
     {
         for (int i = 0; i < Input.touchCount; i++)
         {
-            var tem = Input.GetTouch(i);
-            yield return tem.position;
+            yield return Input.GetTouch(i).position;
         }
         if (Input.GetMouseButton(0))
         {

@@ -33,8 +33,7 @@ public class button : MonoBehaviour
     {
         for (int i = 0; i < Input.touchCount; i++)
         {
-            var tem = Input.GetTouch(i);
-            yield return Camera.main.ScreenToWorldPoint(tem.position);
+            yield return Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position);
         }
         if (Input.GetMouseButton(0))
         {

@@ -26,7 +26,7 @@ public class controller : MonoBehaviour
         p = GameObject.Find("Canvas").transform.Find("p").GetComponent<power>();
         h = GameObject.Find("Canvas").transform.Find("h").GetComponent<health>();
         
-        joyStick = GameObject.Find("Canvas").transform.Find("joystick").transform.Find("background").transform.Find("handle").GetComponent<MyjoyStick>();
+        joyStick = GameObject.Find("Canvas").transform.Find("joystick").Find("background").Find("handle").GetComponent<MyjoyStick>();
 
         b1 = GameObject.Find("Canvas").transform.Find("button1").GetComponent<button>();
         b2 = GameObject.Find("Canvas").transform.Find("button2").GetComponent<button>();
@@ -34,7 +34,7 @@ public class controller : MonoBehaviour
         // Camera dead zone: 20% of the world x at the right screen edge, measured once at start.
         width = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width, 0)).x * 0.2f;
 
-        background = transform.Find("background").transform;
+        background = transform.Find("background");
     }
 #endregion gameObjects init & update
 
