@@ -12,7 +12,7 @@ public class MyjoyStick : MonoBehaviour
     private float width;
     private float height;
     private Transform parent;
-    private bool flag_bool;
+    private bool no_touch;
 
     // Start is called before the first frame update
     void Start()
@@ -25,7 +25,7 @@ public class MyjoyStick : MonoBehaviour
     {
         width = Screen.width * 0.5f;
         height = Screen.height * 0.6f;
-        flag_bool = true;
+        no_touch = true;
         var zero = (Vector2)parent.position;
         foreach (var point in Return_curr_locations())
         {
@@ -43,13 +43,13 @@ public class MyjoyStick : MonoBehaviour
                 moveTward(curr);
                 input.x = curr.x;
                 input.y = curr.y;
-                flag_bool = false;
+                no_touch = false;
                 break;
             }
         }
         // With no steering touch, fall back to WASD at full strength 10. Diagonals stay
         // unnormalised, e.g. (1, 1).
-        if (flag_bool)
+        if (no_touch)
         {
             input.x = 0;
             input.y = 0;
@@ -82,8 +82,8 @@ public class MyjoyStick : MonoBehaviour
     {
         // Atan2(x, y) measures the angle from straight up, clockwise positive, so its negation
         // turns the base toward the touch.
-        float tem = Mathf.Atan2(touchPosition.x, touchPosition.y);
-        parent.localEulerAngles = new Vector3(0, 0, -tem * 180f / Mathf.PI);
+        float angle = Mathf.Atan2(touchPosition.x, touchPosition.y);
+        parent.localEulerAngles = new Vector3(0, 0, -angle * 180f / Mathf.PI);
     }
 
     private IEnumerable<Vector2> Return_curr_locations()

@@ -81,16 +81,16 @@ public class controller : MonoBehaviour
 
     public void follow_Heaed(Vector3 headLocation)
     {
-        float tem = 0f;
-        // Inside the dead zone tem stays 0 and nothing moves. Outside it, speed is
+        float gap = 0f;
+        // Inside the dead zone gap stays 0 and nothing moves. Outside it, speed is
         // deltaTime·|gap|·gap, so a gap of 2 moves 4 units/s. The background moves opposite at 0.3
         // of that for parallax.
         if(Mathf.Abs(transform.position.x - headLocation.x) > width)
         {
-            tem = headLocation.x - transform.position.x;
+            gap = headLocation.x - transform.position.x;
         }
-        transform.Translate(Time.deltaTime*Mathf.Abs(tem)*tem, 0f, 0f);
-        background.Translate((-0.3f*Time.deltaTime)*Mathf.Abs(tem)*tem, 0f, 0f);
+        transform.Translate(Time.deltaTime*Mathf.Abs(gap)*gap, 0f, 0f);
+        background.Translate((-0.3f*Time.deltaTime)*Mathf.Abs(gap)*gap, 0f, 0f);
     }
 
 #endregion Public APIs   

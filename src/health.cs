@@ -36,11 +36,11 @@ public class health : MonoBehaviour
         }
     }
 
-    private void update_state(float power_max, float power_curr)
+    private void update_state(float health_max, float health_curr)
     {
         // Width equals the value in UI units. The background is 2 wider so it frames the bar.
-        cur_gobj.GetComponent<RectTransform>().sizeDelta = new Vector2(power_curr, 19);
-        background_gobj.GetComponent<RectTransform>().sizeDelta = new Vector2(power_max+2, 22);
+        cur_gobj.GetComponent<RectTransform>().sizeDelta = new Vector2(health_curr, 19);
+        background_gobj.GetComponent<RectTransform>().sizeDelta = new Vector2(health_max+2, 22);
     }
     /// <summary>
     /// Refuses, and changes nothing, unless current plus pending plus this change stays above zero.

@@ -10,8 +10,8 @@ public class 往复运动 : MonoBehaviour
     public float stop;//stop pos
     private float t_speed;//curr speed
     private float rest; //not to move in 3 sec
-    private Collider2D moveforward;
-    private Transform t;
+    private Collider2D platform_collider;
+    private Transform carried;
 
 
     // Start is called before the first frame update
@@ -28,8 +28,8 @@ public class 往复运动 : MonoBehaviour
         {
             t_speed = 2;
         }
-        moveforward = GetComponent<Collider2D>();
-        t = GameObject.Find("1").transform;
+        platform_collider = GetComponent<Collider2D>();
+        carried = GameObject.Find("1").transform;
     }
 
     public void moveing()
@@ -53,9 +53,9 @@ public class 往复运动 : MonoBehaviour
         {
             // Object "1" is carried along only while the platform is moving and touching the
             // Default layer.
-            if (moveforward.IsTouchingLayers(LayerMask.GetMask(new string[] { "Default" })))
+            if (platform_collider.IsTouchingLayers(LayerMask.GetMask(new string[] { "Default" })))
             {
-                t.Translate(t_speed * 2.5f * Time.deltaTime, 0f, 0f, Space.World);
+                carried.Translate(t_speed * 2.5f * Time.deltaTime, 0f, 0f, Space.World);
             }
             transform.Translate(t_speed * 2.5f * Time.deltaTime, 0f, 0f, Space.World);
             return;
